@@ -2,6 +2,7 @@ using System.Linq;
 using Example;
 using Melmedex.Study.Addin.GraphicsInterface;
 using Melmedex.Study.Addin.GraphicsInterface.Interfaces;
+using Melmedex.Study.Presentation.Scene;
 using Xunit;
 
 namespace Tests
@@ -23,6 +24,8 @@ namespace Tests
         }
 
         object[] DisplayState() => new object[] { explode.Enabled, explode.Percent, volume.IsContourEnabled, volume.IsLicEnabled, volume.IsMinMaxEnabled, volume.IsStreamlineEnabled };
+
+        string Selection() => string.Join(", ", NavigationObserver.Instance.Selection.Select(o => o.Name));
 
         [Fact]
         public void LoadRegistersTheSevenCommands()
@@ -49,6 +52,33 @@ namespace Tests
             Host.Run(line);
 
             Assert.Equal(expected, DisplayState());
+        }
+
+        [Fact]
+        public void ComposeSceneForTaskGroupSelectsFirstAnchorAndSetsSliderInMinUnit()
+        {
+            Host.Run("Presentation.ComposeSceneFor DataReference=Group TimeDelayInMilliSeconds=0");
+
+            Assert.Equal("Transient", Selection());
+            Assert.Equal("0 to 1.5 s, value 0.5 s", Host.Slider());
+        }
+
+        // Each case starts from the scene that Transient composes, so what stays can be seen.
+        [Theory]
+        [InlineData("Solve", "Steps", "1 to 10, value 4")]
+        [InlineData("Steps", "Steps", "1 to 10, value 4")]
+        [InlineData("Unbounded", "Unbounded", "0 to 1.5 s, value 0.5 s")]
+        [InlineData("Plain", "Plain", "0 to 1.5 s, value 0.5 s")]
+        [InlineData("Empty", "Transient", "0 to 1.5 s, value 0.5 s")]
+        [InlineData("Nowhere", "Transient", "0 to 1.5 s, value 0.5 s")]
+        public void ComposeSceneForSelectsTargetAndSetsSliderOnlyFromABoundedRecord(string reference, string selection, string slider)
+        {
+            Host.Run("Presentation.ComposeSceneFor DataReference=Transient TimeDelayInMilliSeconds=0");
+
+            Host.Run($"Presentation.ComposeSceneFor DataReference={reference} TimeDelayInMilliSeconds=0");
+
+            Assert.Equal(selection, Selection());
+            Assert.Equal(slider, Host.Slider());
         }
     }
 }

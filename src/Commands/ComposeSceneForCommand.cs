@@ -45,9 +45,11 @@ namespace Melmedex.Study.Presentation.TestingApi.Commands
 
         private void ComposeScene()
         {
-            // Can return null when the reference binds to no user object, task or task group; the
-            // calls below then dereference it.
+            // Null when the reference binds to no user object, task or task group; the scene then
+            // stays as it was.
             UserObject userObject = HACK_UiLogicDuplication.GetNavigationTarget(DataReference);
+            if (userObject == null)
+                return;
 
             // Navigation is updated before the slider so the slider reads the records of the newly
             // selected target.
