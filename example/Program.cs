@@ -89,6 +89,11 @@ namespace Example
         }
 
         /// <summary>
+        /// The names in the navigation selection.
+        /// </summary>
+        public static string Selection() => string.Join(", ", NavigationObserver.Instance.Selection.Select(o => o.Name));
+
+        /// <summary>
         /// The animation slider's range and value with their units.
         /// </summary>
         public static string Slider()
@@ -111,7 +116,7 @@ namespace Example
                 Console.WriteLine($"> {line}");
                 Console.WriteLine($"  explode: enabled {explode.Enabled}, percent {explode.Percent}");
                 Console.WriteLine($"  volume: contours {volume.IsContourEnabled}, line-integral {volume.IsLicEnabled}, min/max {volume.IsMinMaxEnabled}, streamlines {volume.IsStreamlineEnabled}");
-                Console.WriteLine($"  selection: {string.Join(", ", NavigationObserver.Instance.Selection.Select(o => o.Name))}");
+                Console.WriteLine($"  selection: {Selection()}");
                 Console.WriteLine($"  animation: {Slider()}");
             }
             Addin.Unload(new AddinUnloadContext());

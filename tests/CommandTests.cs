@@ -2,7 +2,6 @@ using System.Linq;
 using Example;
 using Melmedex.Study.Addin.GraphicsInterface;
 using Melmedex.Study.Addin.GraphicsInterface.Interfaces;
-using Melmedex.Study.Presentation.Scene;
 using Xunit;
 
 namespace Tests
@@ -24,8 +23,6 @@ namespace Tests
         }
 
         object[] DisplayState() => new object[] { explode.Enabled, explode.Percent, volume.IsContourEnabled, volume.IsLicEnabled, volume.IsMinMaxEnabled, volume.IsStreamlineEnabled };
-
-        string Selection() => string.Join(", ", NavigationObserver.Instance.Selection.Select(o => o.Name));
 
         [Fact]
         public void LoadRegistersTheSevenCommands()
@@ -59,7 +56,7 @@ namespace Tests
         {
             Host.Run("Presentation.ComposeSceneFor DataReference=Group TimeDelayInMilliSeconds=0");
 
-            Assert.Equal("Transient", Selection());
+            Assert.Equal("Transient", Host.Selection());
             Assert.Equal("0 to 1.5 s, value 0.5 s", Host.Slider());
         }
 
@@ -77,7 +74,7 @@ namespace Tests
 
             Host.Run($"Presentation.ComposeSceneFor DataReference={reference} TimeDelayInMilliSeconds=0");
 
-            Assert.Equal(selection, Selection());
+            Assert.Equal(selection, Host.Selection());
             Assert.Equal(slider, Host.Slider());
         }
     }
