@@ -147,7 +147,7 @@ namespace Melmedex.Study.Presentation.TestingApi.Commands
                 ExpressionSpec<Quantity> propertySpec = (ExpressionSpec<Quantity>)propertyRecord.PropertySpec;
                 QuantitySpec elementSpec = (QuantitySpec)propertySpec.ElementSpec;
                 string quantityName = elementSpec.GetQuantityName();
-                Quantity intialValueQuantity = value.Value;
+                Quantity initialValueQuantity = value.Value;
                 Quantity minQuantity = (Quantity)elementSpec.Min;
                 // Max is converted to Min's unit so both range ends share one unit before
                 // conversion.
@@ -156,7 +156,7 @@ namespace Melmedex.Study.Presentation.TestingApi.Commands
                 AnimationQuantityToQuantityDouble converter = new AnimationQuantityToQuantityDouble(quantityName);
                 // The current value is rebuilt as a fresh Quantity from its raw value and unit
                 // before conversion.
-                Quantity<double> valueAsMM = (Quantity<double>)converter.ToQuantity(new Quantity(intialValueQuantity.Value, intialValueQuantity.Unit));
+                Quantity<double> valueAsMM = (Quantity<double>)converter.ToQuantity(new Quantity(initialValueQuantity.Value, initialValueQuantity.Unit));
                 Quantity<MinMax<double>> rangeAsMM = (Quantity<MinMax<double>>)converter.ToQuantityMinMax(new System.Tuple<object, object>(minQuantity, maxQuantityConvertedUnit));
                 return new AnimationData(valueAsMM, rangeAsMM);
             }
